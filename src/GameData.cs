@@ -36,59 +36,40 @@ public class GameData : SingletonBase<GameData>
     public bool IsPause
     {
         get { return isPause; }
-        set
-        {
-            isPause = value;
-            IsPauseChangeEvent?.Invoke(value);
-        }
+        set { Change(ref isPause, value, IsPauseChangeEvent); }
     }
 
     public float curExperience
     {
         get { return experience; }
-        set
-        {
-            if (experience == value)
-                return;
-            experience = value;
-            ExperienceChangeEvnet?.Invoke(value);
-        }
+        set { Change(ref experience, value, ExperienceChangeEvnet); }
     }
 
     public int curCoin
     {
         get { return coin; }
-        set
-        {
-            if (coin == value)
-                return;
-            coin = value;
-            CoinChangeEvnet?.Invoke(value);
-        }
+        set { Change(ref coin, value, CoinChangeEvnet); }
     }
 
     public float curOilTime
     {
         get { return oilTime; }
-        set
-        {
-            if (oilTime == value)
-                return;
-            oilTime = value;
-            OilTimeChangeEvent?.Invoke(value);
-        }
+        set { Change(ref oilTime, value, OilTimeChangeEvent); }
     }
 
     public float Power
     {
         get { return power; }
-        set
-        {
-            if (power == value)
-                return;
-            power = value;
-            PowerChangeEvent?.Invoke(value);
-        }
+        set { Change(ref power, value, PowerChangeEvent); }
+    }
+
+    //值改变时才通知
+    private static void Change<T>(ref T field, T value, Action<T> changeEvent)
+    {
+        if (EqualityComparer<T>.Default.Equals(field, value))
+            return;
+        field = value;
+        changeEvent?.Invoke(value);
     }
 
     //机器人状态持续changeToCarTime秒，之后变回汽车并充满变身器
