@@ -31,8 +31,8 @@ public class ControlTests
     [Fact]
     public void HitAndCrossCarShowForTheirTime()
     {
-        Seen(Run([], Hud + "ShowHit 7", "wait 2.1", Hud + "ShowCrossCar 3 1", "GameController.PauseGame", "wait 1", "GameController.ResumeGame", Hud + "HideCrossCar", "wait 0.1"),
-            "goHit = on", "hitCount.text = 7", "> wait 2.1", "goHit = off", "goCrossCar = on", "crossCarCount.text = 3", "> wait 1\n> GameController.ResumeGame", "goCrossCar = off");
+        Seen(Run([], Hud + "ShowHit 7", "wait 2.1", Hud + "ShowCrossCar 3 1", "wait 0.5", "GameController.PauseGame", "wait 1", "GameController.ResumeGame", Hud + "HideCrossCar", "wait 0.1"),
+            "goHit = on", "hitCount.text = 7", "> wait 2.1", "goHit = off", "goCrossCar = on", "crossCarCount.text = 3", "crossCarProgressFront.size = (96.04, 5)", "> wait 1\n> GameController.ResumeGame", "goCrossCar = off");
     }
 
     [Fact]
