@@ -7,7 +7,7 @@ using UnityEngine;
 public static class Program
 {
     private const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance | BindingFlags.FlattenHierarchy;
-    private static Dictionary<string, string> shown = new Dictionary<string, string>();
+    private static Dictionary<string, string> shown;
 
     public static void Main(string[] args)
     {
@@ -88,16 +88,17 @@ public static class Program
 
     private static Dictionary<string, string> Look(GamePlayerUIControllor hud)
     {
-        Dictionary<string, string> now = new Dictionary<string, string> { ["GamePlayerUI"] = hud.gameObject.activeSelf ? "on" : "off" };
+        Dictionary<string, string> now = new Dictionary<string, string> { ["GamePlayerUI"] = On(hud.gameObject) };
         foreach (FieldInfo field in typeof(GamePlayerUIControllor).GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
         {
-            GameObject go = field.GetValue(hud) as GameObject ?? (field.GetValue(hud) as Component)?.gameObject;
+            object element = field.GetValue(hud);
+            GameObject go = element as GameObject ?? (element as Component)?.gameObject;
             if (go == null)
                 continue;
             string name = field.Name;
             if (field.FieldType == typeof(Transform) && go.transform.parent != null)
-                now[name + ".parent"] = go.transform.parent.gameObject.activeSelf ? "on" : "off";
-            now[name] = go.activeSelf ? "on" : "off";
+                now[name + ".parent"] = On(go.transform.parent.gameObject);
+            now[name] = On(go);
             now[name + ".position"] = go.transform.localPosition.ToString();
             now[name + ".scale"] = go.transform.localScale.ToString();
             foreach (Component component in go.GetComponents<Component>())
@@ -122,5 +123,10 @@ public static class Program
             }
         }
         return now;
+    }
+
+    private static string On(GameObject go)
+    {
+        return go.activeSelf ? "on" : "off";
     }
 }
