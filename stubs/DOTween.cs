@@ -20,7 +20,6 @@ namespace DG.Tweening
         internal float duration;
         private float elapsed;
         private int loops = 1;
-        private bool started;
         private TweenCallback onUpdate, onComplete;
 
         public Tweener SetId(object id)
@@ -51,9 +50,8 @@ namespace DG.Tweening
 
         internal void Update(float deltaTime)
         {
-            if (!started)
-                begin();
-            started = true;
+            begin?.Invoke();
+            begin = null;
             elapsed += deltaTime;
             bool done = elapsed >= duration - 0.001f;
             apply(done ? 1 : elapsed / duration);
