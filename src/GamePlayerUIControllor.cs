@@ -651,7 +651,7 @@ public class GamePlayerUIControllor : UIBoxBase
             {
                 yield return 0;
             }
-            countTime -= Time.fixedDeltaTime;
+            countTime -= Time.deltaTime;
             crossCarProgressFront.dimensions = new Vector2(98 * (countTime) /crossCarTime, 5);
             yield return 0;
         }
