@@ -114,8 +114,8 @@ public class GamePlayerUIControllor : UIBoxBase
         GameData.Instance.CoinChangeEvnet += CoinCountChange;
         GameData.Instance.OilTimeChangeEvent += OilChange;
         GameData.Instance.PowerChangeEvent += PowerChange;
-        SingletonBase<PlayerData>.Instance.SheildChangeEvent += ShiledCountChange;
-        SingletonBase<PlayerData>.Instance.MustKillChangeEvent += MustCountChange;
+        PlayerData.Instance.SheildChangeEvent += ShiledCountChange;
+        PlayerData.Instance.MustKillChangeEvent += MustCountChange;
 
         GameData.Instance.IsPauseChangeEvent += OnPuase;
     }
@@ -127,8 +127,8 @@ public class GamePlayerUIControllor : UIBoxBase
         GameData.Instance.CoinChangeEvnet -= CoinCountChange;
         GameData.Instance.OilTimeChangeEvent -= OilChange;
         GameData.Instance.PowerChangeEvent -= PowerChange;
-        SingletonBase<PlayerData>.Instance.SheildChangeEvent -= ShiledCountChange;
-        SingletonBase<PlayerData>.Instance.MustKillChangeEvent -= MustCountChange;
+        PlayerData.Instance.SheildChangeEvent -= ShiledCountChange;
+        PlayerData.Instance.MustKillChangeEvent -= MustCountChange;
 
         GameData.Instance.IsPauseChangeEvent -= OnPuase;
     }
@@ -150,10 +150,10 @@ public class GamePlayerUIControllor : UIBoxBase
     {
         Instance = this;
         transform.localPosition = Vector3.zero;
-        selectModelId = SingletonBase<PlayerData>.Instance.GetSelectedModel();
+        selectModelId = PlayerData.Instance.GetSelectedModel();
         isShowModelSelfSkill();
 
-        MustCountChange(SingletonBase<PlayerData>.Instance.GetItemNum(PlayerData.ItemType.MustKill));
+        MustCountChange(PlayerData.Instance.GetItemNum(PlayerData.ItemType.MustKill));
         textPowerPercent.text = "0%";
 
         goLeftButton.SetActive(true);
@@ -169,8 +169,8 @@ public class GamePlayerUIControllor : UIBoxBase
         base.Show();
         // display
         gameObject.SetActive(true);
-        ShiledCountChange(SingletonBase<PlayerData>.Instance.GetItemNum(PlayerData.ItemType.ProtectShield));
-        bool isEasyPattern = SingletonBase<PlayerData>.Instance.GetGameMode().CompareTo(PlayerData.GameMode.WuJin.ToString()) == 0;
+        ShiledCountChange(PlayerData.Instance.GetItemNum(PlayerData.ItemType.ProtectShield));
+        bool isEasyPattern = PlayerData.Instance.GetGameMode().CompareTo(PlayerData.GameMode.WuJin.ToString()) == 0;
 
         goMissionBoard.SetActive(!isEasyPattern);//隐藏任务板，set影响子物体的生存周期，所以不能禁用
         goDailyMission.SetActive(false);
@@ -268,7 +268,7 @@ public class GamePlayerUIControllor : UIBoxBase
     private void UseShiled()
     {
 
-        int itemCount = SingletonBase<PlayerData>.Instance.GetItemNum(PlayerData.ItemType.ProtectShield);
+        int itemCount = PlayerData.Instance.GetItemNum(PlayerData.ItemType.ProtectShield);
         if (itemCount > 0 && !PlayerController.Instance.isPlayerPause && !GameData.Instance.IsWin)
         {
             if (PlayerController.Instance.IsShielding)
@@ -279,7 +279,7 @@ public class GamePlayerUIControllor : UIBoxBase
                 PlayerController.Instance.Shield();
 
 
-                SingletonBase<PlayerData>.Instance.ReduceItemNum(PlayerData.ItemType.ProtectShield, 1);
+                PlayerData.Instance.ReduceItemNum(PlayerData.ItemType.ProtectShield, 1);
             }
 
         }
@@ -315,21 +315,21 @@ public class GamePlayerUIControllor : UIBoxBase
     private void UseMustKill()
     {
         
-        int itemCount = SingletonBase<PlayerData>.Instance.GetItemNum(PlayerData.ItemType.MustKill);
+        int itemCount = PlayerData.Instance.GetItemNum(PlayerData.ItemType.MustKill);
         if (itemCount > 0)
         {
-            SingletonBase<FlyBombManager>.Instance.Launch();
-            SingletonBase<PlayerData>.Instance.SetItemNum(PlayerData.ItemType.MustKill, (itemCount - 1));
+            FlyBombManager.Instance.Launch();
+            PlayerData.Instance.SetItemNum(PlayerData.ItemType.MustKill, (itemCount - 1));
             ShowMustKillMask();
         }
         else
         {
-            int jewelCount = SingletonBase<PlayerData>.Instance.GetItemNum(MustKillCostType);
+            int jewelCount = PlayerData.Instance.GetItemNum(MustKillCostType);
             if (jewelCount >= MustKillPrice)
             {
-                SingletonBase<PlayerData>.Instance.ReduceItemNum(MustKillCostType, MustKillPrice);
-                MonoSingletonBase<AchievementCheckManager>.Instance.Check(AchievementType.Use_FlyBomb_Total, 1);
-                SingletonBase<FlyBombManager>.Instance.Launch();
+                PlayerData.Instance.ReduceItemNum(MustKillCostType, MustKillPrice);
+                AchievementCheckManager.Instance.Check(AchievementType.Use_FlyBomb_Total, 1);
+                FlyBombManager.Instance.Launch();
                 ShowMustKillMask();
             }
             else
@@ -349,12 +349,12 @@ public class GamePlayerUIControllor : UIBoxBase
                     if (MustKillCostType == PlayerData.ItemType.Jewel)
                     {
                         GiftPackageControllor.Instance.Show(PayType.JewelGift, BuyMustKill);
-                        CollectInfoEvent.SendEvent(CollectInfoEvent.EventType.Gift_Jewel, "State", "自动弹出", "Level", SingletonBase<PlayerData>.Instance.GetSelectedLevel().ToString());
+                        CollectInfoEvent.SendEvent(CollectInfoEvent.EventType.Gift_Jewel, "State", "自动弹出", "Level", PlayerData.Instance.GetSelectedLevel().ToString());
                     }
                     else
                     {
                         GiftPackageControllor.Instance.Show(PayType.CoinGift, BuyMustKill);
-                        CollectInfoEvent.SendEvent(CollectInfoEvent.EventType.Gift_Coin, "State", "自动弹出", "Level", SingletonBase<PlayerData>.Instance.GetSelectedLevel().ToString());
+                        CollectInfoEvent.SendEvent(CollectInfoEvent.EventType.Gift_Coin, "State", "自动弹出", "Level", PlayerData.Instance.GetSelectedLevel().ToString());
                     }
                 }
             }
@@ -364,12 +364,12 @@ public class GamePlayerUIControllor : UIBoxBase
     }
     private void BuyMustKill()
     {
-        int jewelCount = SingletonBase<PlayerData>.Instance.GetItemNum(MustKillCostType);
+        int jewelCount = PlayerData.Instance.GetItemNum(MustKillCostType);
         if (jewelCount >= MustKillPrice)
         {
             GameController.Instance.ResumeGame();
-            SingletonBase<PlayerData>.Instance.ReduceItemNum(MustKillCostType, MustKillPrice);
-            SingletonBase<FlyBombManager>.Instance.Launch();
+            PlayerData.Instance.ReduceItemNum(MustKillCostType, MustKillPrice);
+            FlyBombManager.Instance.Launch();
             ShowMustKillMask();
         }
         else
@@ -388,12 +388,12 @@ public class GamePlayerUIControllor : UIBoxBase
                 if (MustKillCostType == PlayerData.ItemType.Jewel)
                 {
                     GiftPackageControllor.Instance.Show(PayType.JewelGift, BuyMustKill);
-                    CollectInfoEvent.SendEvent(CollectInfoEvent.EventType.Gift_Jewel, "State", "自动弹出", "Level", SingletonBase<PlayerData>.Instance.GetSelectedLevel().ToString());
+                    CollectInfoEvent.SendEvent(CollectInfoEvent.EventType.Gift_Jewel, "State", "自动弹出", "Level", PlayerData.Instance.GetSelectedLevel().ToString());
                 }
                 else
                 {
                     GiftPackageControllor.Instance.Show(PayType.CoinGift, BuyMustKill);
-                    CollectInfoEvent.SendEvent(CollectInfoEvent.EventType.Gift_Coin, "State", "自动弹出", "Level", SingletonBase<PlayerData>.Instance.GetSelectedLevel().ToString());
+                    CollectInfoEvent.SendEvent(CollectInfoEvent.EventType.Gift_Coin, "State", "自动弹出", "Level", PlayerData.Instance.GetSelectedLevel().ToString());
                 }
             }
         }
@@ -765,8 +765,8 @@ public class GamePlayerUIControllor : UIBoxBase
         if (!PlayerController.Instance.IsCanTouch)
             return;
         GameController.Instance.PauseGame();
-        LevelGiftControllor.Instance.Show(PayType.InnerGameGift, SingletonBase<FlyBombManager>.Instance.Launch, false);
-        CollectInfoEvent.SendEvent(CollectInfoEvent.EventType.Gift_Light, "State", "", "Level", SingletonBase<PlayerData>.Instance.GetSelectedLevel().ToString());
+        LevelGiftControllor.Instance.Show(PayType.InnerGameGift, FlyBombManager.Instance.Launch, false);
+        CollectInfoEvent.SendEvent(CollectInfoEvent.EventType.Gift_Light, "State", "", "Level", PlayerData.Instance.GetSelectedLevel().ToString());
     }
     #endregion
 

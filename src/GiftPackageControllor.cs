@@ -10,7 +10,7 @@ public class GiftPackageControllor : SingletonBase<GiftPackageControllor>
         Debug.Log("GiftPackage: " + payType);
         if (Billing.Pay(payType.ToString()))
         {
-            PlayerData playerData = SingletonBase<PlayerData>.Instance;
+            PlayerData playerData = PlayerData.Instance;
             if (payType == PayType.JewelGift)
                 playerData.SetItemNum(PlayerData.ItemType.Jewel, playerData.GetItemNum(PlayerData.ItemType.Jewel) + jewelGiftCount);
             paySuccess();
